@@ -7,7 +7,6 @@ using Android.App;
 using Android.Webkit;
 using Android.Graphics;
 using Android.Support.V4.App;
-using Android.Graphics.Drawables;
 using Fragment = Android.Support.V4.App.Fragment;
 
 namespace RalteNor.Android

@@ -8,7 +8,6 @@ using Android.OS;
 using Android.App;
 using Android.Content.Res;
 using Android.Content.PM;
-using Android.Views.Animations;
 using Fragment = Android.Support.V4.App.Fragment;
 
 namespace RalteNor.Android
