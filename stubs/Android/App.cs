@@ -209,7 +209,7 @@ namespace Android.Support.V4.App
         }
 
         /// <summary>Shows the drawer indicator, loaded for the last configuration, in the drawer's state.</summary>
-        public void SyncState() => mActivity.ActionBarState["indicator"] = "@drawable/" + mActivity.ResourceName("Drawable", mDrawerImageRes)
+        public void SyncState() => mActivity.ActionBarState["indicator"] = mActivity.DrawableName(mDrawerImageRes)
             + "(" + mConfiguration.Orientation + (mDrawerLayout.IsDrawerOpen(mDrawerLayout.Drawer) ? ",open)" : ",closed)");
 
         public void OnConfigurationChanged(Configuration newConfig)
@@ -250,7 +250,7 @@ namespace Android.Support.V7.App
         readonly Android.App.Activity mActivity;
         internal ActionBar(Android.App.Activity activity) => mActivity = activity;
 
-        public void SetLogo(int resId) => mActivity.ActionBarState["logo"] = "@drawable/" + mActivity.ResourceName("Drawable", resId);
+        public void SetLogo(int resId) => mActivity.ActionBarState["logo"] = mActivity.DrawableName(resId);
         public void SetTitle(int resId) => mActivity.ActionBarState["title"] = mActivity.GetString(resId);
         public void SetHomeButtonEnabled(bool enabled) => mActivity.ActionBarState["homeButton"] = enabled.ToString();
     }

@@ -76,6 +76,7 @@ namespace Android.Content
         }
 
         internal string ResourceName(string type, int id) => AppResource(type).GetFields().First(f => (int)f.GetValue(null) == id).Name;
+        internal string DrawableName(int id) => "@drawable/" + ResourceName("Drawable", id);
         internal int ResourceId(string type, string name) => (int)AppResource(type).GetField(name).GetValue(null);
         /// <summary>The app's resource files travel embedded in its assembly, as they do in the APK.</summary>
         internal XDocument ResourceFile(string path) => XDocument.Load(GetType().Assembly.GetManifestResourceStream(path));

@@ -47,7 +47,7 @@ namespace Android.Views
 
         public float Rotation { set => State["rotation"] = value.ToString(); }
         public void SetBackgroundColor(Color color) => State["background"] = color.ToString();
-        public void SetBackgroundResource(int resid) => State["background"] = "@drawable/" + Context.ResourceName("Drawable", resid);
+        public void SetBackgroundResource(int resid) => State["background"] = Context.DrawableName(resid);
         public void SetLayerType(LayerType layerType, object paint) => State["layerType"] = layerType.ToString();
 
         public void ScrollTo(int x, int y)
@@ -326,7 +326,7 @@ namespace Android.Support.V4.Widget
         internal View Drawer => Children[1];
 
         public void SetDrawerListener(IDrawerListener listener) => mListener = listener;
-        public void SetDrawerShadow(int resId, int gravity) => State["drawerShadow"] = "@drawable/" + Context.ResourceName("Drawable", resId);
+        public void SetDrawerShadow(int resId, int gravity) => State["drawerShadow"] = Context.DrawableName(resId);
         public bool IsDrawerOpen(View drawer) => mOpen;
 
         public void OpenDrawer(View drawer)
