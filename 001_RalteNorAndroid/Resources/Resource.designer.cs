@@ -50,6 +50,7 @@ namespace RalteNor.Android
         {
             public const int app_nameS = 0x7f040000;
             public const int openDrawerContentDescRes = 0x7f040001;
+            public const int closeDrawerContentDescRes = 0x7f040002;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace RalteNor.Android
         private MainActivity activity;
 
         public MyActionBarDrawerToggle(Activity activity, DrawerLayout drawerLayout, int drawerImageRes)
-            : base(activity, drawerLayout, drawerImageRes, Resource.String.openDrawerContentDescRes, Resource.String.openDrawerContentDescRes)
+            : base(activity, drawerLayout, drawerImageRes, Resource.String.openDrawerContentDescRes, Resource.String.closeDrawerContentDescRes)
         {
             // The cast throws if this toggle is built with any activity other than MainActivity.
             this.activity = (MainActivity)activity;
