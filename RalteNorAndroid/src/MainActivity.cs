@@ -33,9 +33,9 @@ namespace RalteNor.Android
 		/// </summary>
 		public class Holder : Java.Lang.Object, ISerializable
 		{
-			public Holder(Pagina obj) : base()
+			public Holder(Pagina pagina) : base()
 			{
-				this.Pagina = obj;
+				this.Pagina = pagina;
 			}
 
 			public Holder (Equipo equipo)
@@ -84,7 +84,7 @@ namespace RalteNor.Android
 			mIsOnCapituloFragment = true;
 		}
 
-		private void SetEquipofragment(Equipo equipo)
+		private void SetEquipoFragment(Equipo equipo)
 		{
 			// Insert the fragment by replacing any existing fragment
 			var fragmentManager = SupportFragmentManager;
@@ -221,7 +221,7 @@ namespace RalteNor.Android
 			}
 			else
 			{
-				SetEquipofragment(equipo);
+				SetEquipoFragment(equipo);
 			}
 		}
 

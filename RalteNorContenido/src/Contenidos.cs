@@ -35,12 +35,12 @@ namespace RalteNor.Contenido
         {
             List<Capitulo> capitulos = new List<Capitulo>();
 
-            List<string> allFiles = GetFilesFromFolder(sMenuPrefix);
-            foreach (var file in allFiles)
+            List<string> folders = GetSubfolders(sMenuPrefix);
+            foreach (var folder in folders)
             {
                 // The trailing dot lets callers append a bare file name, e.g. prefix + "Cap1" +
                 // "." + "capitulo.xml".
-                Capitulo capitulo = new Capitulo(sMenuPrefix + file + ".");
+                Capitulo capitulo = new Capitulo(sMenuPrefix + folder + ".");
 
                 capitulos.Add(capitulo);
             }
@@ -50,12 +50,12 @@ namespace RalteNor.Contenido
         {
             List<Equipo> equipos = new List<Equipo>();
 
-            List<string> allFiles = GetFilesFromFolder(sEquiposPrefix);
-            foreach (var file in allFiles)
+            List<string> folders = GetSubfolders(sEquiposPrefix);
+            foreach (var folder in folders)
             {
-                Equipo capitulo = new Equipo(sEquiposPrefix + file + ".");
+                Equipo equipo = new Equipo(sEquiposPrefix + folder + ".");
 
-                equipos.Add(capitulo);
+                equipos.Add(equipo);
             }
             return equipos;
         }
@@ -70,7 +70,7 @@ namespace RalteNor.Contenido
         /// "App.Contenido.Menu.Cap1.capitulo.xml" gives "Cap1". A name with no further dot after
         /// the prefix makes IndexOf return -1 and Substring throw.
         /// </summary>
-        static List<string> GetFilesFromFolder(string pFolder)
+        static List<string> GetSubfolders(string pFolder)
         {
            
 

@@ -17,7 +17,7 @@ namespace RalteNor.Contenido
 
             // The embedded player is added only when a video id exists and the device is online;
             // the id is inserted into the URL as it stands.
-            retorno += VideoUrl == null || !Contenidos.IsConnected ? String.Empty : "<iframe width=\"100%\" height=\"200px\" src=\"http://www.youtube.com/embed/" + VideoUrl +"\" frameborder=\"0\" allowfullscreen></iframe>";
+            retorno += VideoId == null || !Contenidos.IsConnected ? String.Empty : "<iframe width=\"100%\" height=\"200px\" src=\"http://www.youtube.com/embed/" + VideoId +"\" frameborder=\"0\" allowfullscreen></iframe>";
             retorno += "<p/><p/>";
             // GetContenido output is inserted as raw HTML without escaping, so content files are
             // written as HTML fragments.
@@ -56,7 +56,7 @@ namespace RalteNor.Contenido
 
             // On Android, the page shows a thumbnail that links to the mobile watch page instead
             // of embedding an iframe.
-            retorno += VideoUrl == null || !Contenidos.IsConnected ? String.Empty : "<div class=\"video\"><img src=\"http://img.youtube.com/vi/" + VideoUrl + "/0.jpg\" /><a href=\"http://m.youtube.com/watch?v=" + VideoUrl + "\"></a></div>";
+            retorno += VideoId == null || !Contenidos.IsConnected ? String.Empty : "<div class=\"video\"><img src=\"http://img.youtube.com/vi/" + VideoId + "/0.jpg\" /><a href=\"http://m.youtube.com/watch?v=" + VideoId + "\"></a></div>";
                 
             retorno += "<p/><p/>";
             retorno += "<div style=\"color:#000000\" align=\"justify\"><font face=\"HelveticaNeue\" size=\"3\">" + GetContenido() + "</font></div>";
@@ -71,6 +71,6 @@ namespace RalteNor.Contenido
         internal string Archivo { get; set; }
         public string NombreCapitulo { get; set; }
 
-        public string VideoUrl { get; set; }
+        public string VideoId { get; set; }
     }
 }

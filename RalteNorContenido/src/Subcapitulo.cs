@@ -15,10 +15,10 @@ namespace RalteNor.Contenido
             Titulo = subcapitulo.Attribute(XName.Get("titulo")).Value;
             Link = Capitulo.Link;
             Archivo = subcapitulo.Attribute(XName.Get("archivo")).Value;
-            // VideoUrl stays null without videoId, which suppresses the video block in the
-            // generated HTML.
+            // VideoId stays null without the videoId attribute, which suppresses the video block in
+            // the generated HTML.
             if (subcapitulo.Attribute(XName.Get("videoId")) != null)
-                VideoUrl = subcapitulo.Attribute(XName.Get("videoId")).Value;
+                VideoId = subcapitulo.Attribute(XName.Get("videoId")).Value;
         }
 
         public Capitulo Capitulo { get; set; }
