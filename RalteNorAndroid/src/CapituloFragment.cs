@@ -75,11 +75,11 @@ namespace RalteNor.Android
 
         void loadWebView()
         {
-            // Color 0 is fully transparent, letting the layout background show behind the HTML.
-            mWebContent.SetBackgroundColor(new Color(0));
-            // API 11 is the first level with SetLayerType; the guard keeps older devices from
+            // Transparent lets the layout background show behind the HTML.
+            mWebContent.SetBackgroundColor(Color.Transparent);
+            // Honeycomb is the first level with SetLayerType; the guard keeps older devices from
             // calling it.
-            if ((int)Build.VERSION.SdkInt >= 11)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Honeycomb)
             {
                 mWebContent.SetLayerType(LayerType.Software, null);
             }

@@ -146,9 +146,9 @@ namespace RalteNor.Android
                 {
                     textView.SetTextColor(Color.Black);
                     view.SetBackgroundColor(Color.White);
-                    // Rotation and color filter are applied only on API 11 and above; older
+                    // Rotation and color filter are applied only on Honeycomb and above; older
                     // devices get only the colour change.
-                    if ((int)Build.VERSION.SdkInt >= 11)
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.Honeycomb)
                     {
                         img.Rotation = 90;
                         img.SetColorFilter(Color.Black, PorterDuff.Mode.SrcAtop);
@@ -157,7 +157,7 @@ namespace RalteNor.Android
                 else
                 {
                     textView.SetTextColor(Color.White);
-                    if ((int)Build.VERSION.SdkInt >= 11)
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.Honeycomb)
                     {
                         img.Rotation = 0;
                         img.ClearColorFilter();

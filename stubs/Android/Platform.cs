@@ -52,8 +52,14 @@ namespace Android.OS
         public static class VERSION
         {
             /// <summary>The phone plays API level 19.</summary>
-            public static readonly int SdkInt = 19;
+            public static readonly BuildVersionCodes SdkInt = BuildVersionCodes.Kitkat;
         }
+    }
+
+    public enum BuildVersionCodes
+    {
+        Honeycomb = 11,
+        Kitkat = 19,
     }
 }
 
@@ -146,6 +152,7 @@ namespace Android.Graphics
     {
         readonly int mArgb;
         public Color(int argb) => mArgb = argb;
+        public static Color Transparent => new Color(0);
         public static Color Black => new Color(unchecked((int)0xFF000000));
         public static Color White => new Color(-1);
         public override string ToString() => "#" + mArgb.ToString("X8");
