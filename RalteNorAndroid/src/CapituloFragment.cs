@@ -35,8 +35,7 @@ namespace RalteNor.Android
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var view = inflater.Inflate(Resource.Layout.ContenidoView, container, false);
-            return view;
+            return inflater.Inflate(Resource.Layout.ContenidoView, container, false);
         }
 
         public override void OnAttach(Activity activity)

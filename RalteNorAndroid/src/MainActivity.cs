@@ -70,8 +70,7 @@ namespace RalteNor.Android
 		private void SetCapituloFragment(Pagina pagina)
 		{
 			// Insert the fragment by replacing any existing fragment
-			var fragmentManager = SupportFragmentManager;
-			var transaction = fragmentManager.BeginTransaction();
+			var transaction = SupportFragmentManager.BeginTransaction();
 			var fragment = new CapituloFragment();
 			if (pagina != null)
 			{
@@ -87,8 +86,7 @@ namespace RalteNor.Android
 		private void SetEquipoFragment(Equipo equipo)
 		{
 			// Insert the fragment by replacing any existing fragment
-			var fragmentManager = SupportFragmentManager;
-			var transaction = fragmentManager.BeginTransaction();
+			var transaction = SupportFragmentManager.BeginTransaction();
 			var fragment = new EquipoFragment();
 			if (equipo != null)
 			{

@@ -74,12 +74,9 @@ namespace RalteNor.Contenido
         {
            
 
-            var resourceNames =           
-                 sAssembly.GetManifestResourceNames()
+            return sAssembly.GetManifestResourceNames()
                       .Where(file => file.StartsWith(pFolder))
                       .Select(file => file.Substring(pFolder.Length, file.IndexOf(".", pFolder.Length) - pFolder.Length )).Distinct().ToList();
-
-            return resourceNames;
         }
         private static string GetEmbeddedResourceString(string resourceFileName)
         {
